@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share the registry, files and processes.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media.Imaging;
+using Sytazo.Updater;
 
 namespace PPTChecker
 {
@@ -73,7 +74,7 @@ namespace PPTChecker
         
         private void CheckButton_OnClick(object sender, RoutedEventArgs e)
         {
-            InfoCllection.PostEventAsync(EventID.CheckBegin);
+            Collector.PostEventAsync(EventID.CheckBegin);
             CheckButton.IsEnabled = false;
             CheckButton.Content = "检测中";
             TipTextBlock.Text = "正在检测中，请稍等...";

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using Sytazo.Updater;
 
 namespace PPTChecker
 {
@@ -63,7 +64,7 @@ namespace PPTChecker
                     {
                         if (!checker.Check())
                         {
-                            InfoCllection.PostEventAsync(EventID.ProblemChecker,checker.GetType().ToString());
+                            Collector.PostEventAsync(EventID.ProblemChecker,checker.GetType().ToString());
                             // On a break, no SingleCheckCompleted event is raised for this
                             // checker, but it still counts as a problem.
                             ProblemCheckerList.Add(checker);
@@ -84,8 +85,8 @@ namespace PPTChecker
                 }
                 catch (Exception e)
                 {
-                    InfoCllection.PostExcption(e, "CheckException", "");
-                    Log.WriteError(e.ToString());
+                    Collector.PostErrorMessage($"CheckException: {e.Message}");
+                    Logger.LogMessage(e.ToString());
                 }
                 finally
                 {
@@ -196,8 +197,8 @@ namespace PPTChecker
                 }
                 catch (Exception e)
                 {
-                    InfoCllection.PostExcption(e, "RepairException", "");
-                    Log.WriteError(e.ToString());
+                    Collector.PostErrorMessage($"RepairException: {e.Message}");
+                    Logger.LogMessage(e.ToString());
                 }
                 finally
                 {

@@ -1,8 +1,7 @@
 using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Controls;
-using Sytazo.Core.Cc.Core.Models.HttpModels;
-using Sytazo.FusionDesk.Cv.BoardWorksMaster.DAO.Cc;
+using Sytazo.Updater;
 
 namespace PPTChecker
 {
@@ -20,7 +19,7 @@ namespace PPTChecker
         {
             // The check-passed event is saved first, so it is recorded even when no window hosts
             // this control.
-            InfoCllection.SaveBufferToCacheFile(EventID.CheckOk);
+            Collector.SaveBufferToCacheFile(EventID.CheckOk);
             Window window = Window.GetWindow(this);                 //提示窗口
             // GetWindow returns null when the control is not inside a window.
             if (null != window)                                 //窗口可用

@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using PPTChecker.Resources.Language;
+using Sytazo.Updater;
 
 namespace PPTChecker
 {
@@ -55,7 +56,7 @@ namespace PPTChecker
        
         private void RepairButton_OnClick(object sender, RoutedEventArgs e)
         {
-            InfoCllection.PostEventAsync(EventID.Reparation);
+            Collector.PostEventAsync(EventID.Reparation);
             _repairedOkCount = 0;
             RepairButton.IsEnabled = false;
             RepairButton.Content = StringManager.SuggestionRepairing;
@@ -127,7 +128,7 @@ namespace PPTChecker
 
         private void FailedButton_OnClick(object sender, RoutedEventArgs e)
         {
-            InfoCllection.PostEventAsync(EventID.LookupFailedReason);
+            Collector.PostEventAsync(EventID.LookupFailedReason);
             //FAQ的Listbox要根据manager中的提供数据，不能随意添加
             var failedReasonItem = new ObservableCollection<ProblemItem>();
             // The list is built again from CanNotAutoRepairCheckerList each time the button is
@@ -144,19 +145,19 @@ namespace PPTChecker
 
         private void CheckAgainButton_OnClick(object sender, RoutedEventArgs e)
         {
-            InfoCllection.PostEventAsync(EventID.CheckAgain);
+            Collector.PostEventAsync(EventID.CheckAgain);
             OnCheckAgain();
         }
 
         private void CheckAgainButton2_OnClick(object sender, RoutedEventArgs e)
         {
-            InfoCllection.PostEventAsync(EventID.CheckAgainInReason);
+            Collector.PostEventAsync(EventID.CheckAgainInReason);
             OnCheckAgain();
         }
 
         private void BackButton_OnClick(object sender, RoutedEventArgs e)
         {
-            InfoCllection.PostEventAsync(EventID.LookupFailedReasonBack);
+            Collector.PostEventAsync(EventID.LookupFailedReasonBack);
             var storyboard = this.Resources["Storyboard.ShowProblem"] as Storyboard;
             storyboard?.Begin();
         }
@@ -173,14 +174,14 @@ namespace PPTChecker
             }
             catch (Exception exception)
             {
-                Log.WriteError(exception.ToString());
+                Logger.LogMessage(exception.ToString());
                 try
                 {
                     Process.Start(new ProcessStartInfo("IExplore.exe", StringManager.VelsatecWebsite));
                 }
                 catch (Exception ex)
                 {
-                    Log.WriteError(ex.ToString());
+                    Logger.LogMessage(ex.ToString());
                 }
             }
         }

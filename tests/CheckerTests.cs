@@ -27,6 +27,19 @@ namespace PPTChecker.Tests
             new XDocument(new XElement("Config", new XElement(name, value))).Save(path);
         }
 
+        /// <summary>
+        /// Registers the PPTService stand-in as the installed service and reads it as AddChecker does.
+        /// </summary>
+        private static void RegisterStandIn()
+        {
+            using (var key = Registry.LocalMachine.CreateSubKey(PptServiceKey))
+            {
+                key.SetValue("InstallPath", StandInFolder);
+                key.SetValue("Version", "1.0.0.560");
+            }
+            PptServiceHelper.GetPptServerInfo();
+        }
+
         [Fact]
         public void PptServiceInstalledFollowsTheRegistryKey()
         {
@@ -35,12 +48,7 @@ namespace PPTChecker.Tests
                 PptServiceHelper.GetPptServerInfo();
                 Assert.False(new PptServiceInstallmentChecker().Check());
 
-                using (var key = Registry.LocalMachine.CreateSubKey(PptServiceKey))
-                {
-                    key.SetValue("InstallPath", StandInFolder);
-                    key.SetValue("Version", "1.0.0.560");
-                }
-                PptServiceHelper.GetPptServerInfo();
+                RegisterStandIn();
                 Assert.True(new PptServiceInstallmentChecker().Check());
             }
         }
@@ -55,12 +63,7 @@ namespace PPTChecker.Tests
                 {
                     Assert.False(checker.Check());
 
-                    using (var key = Registry.LocalMachine.CreateSubKey(PptServiceKey))
-                    {
-                        key.SetValue("InstallPath", StandInFolder);
-                        key.SetValue("Version", "1.0.0.560");
-                    }
-                    PptServiceHelper.GetPptServerInfo();
+                    RegisterStandIn();
                     Assert.True(checker.Repair());
                     // The stand-in needs a moment before its process carries the service's name, and
                     // under Mono reading the name of a process that ends meanwhile throws.

@@ -62,6 +62,10 @@ namespace PPTChecker.Tests
                 try
                 {
                     Assert.False(checker.Check());
+                    // Without an installed service the start fails: logged, and Repair is false.
+                    PptServiceHelper.GetPptServerInfo();
+                    Assert.False(checker.Repair());
+                    Assert.Contains("Exception", File.ReadAllText(Logger.LogFilePath));
 
                     RegisterStandIn();
                     Assert.True(checker.Repair());
@@ -85,6 +89,7 @@ namespace PPTChecker.Tests
                     {
                         process.Kill();
                     }
+                    File.Delete(Logger.LogFilePath);
                 }
             }
         }

@@ -142,13 +142,13 @@ namespace PPTChecker.Tests
             try
             {
                 Assert.True(new WpsInstallmentChecker().Check());
-                Assert.True(new VelsatecLinkConnectionChecker().Check());
+                Assert.False(new VelsatecLinkConnectionChecker().Check());
 
                 WriteConfig("IsWpsInstalled", "True");
                 Assert.False(new WpsInstallmentChecker().Check());
 
                 WriteConfig("IsVelsatecLinkConnected", "True");
-                Assert.False(new VelsatecLinkConnectionChecker().Check());
+                Assert.True(new VelsatecLinkConnectionChecker().Check());
             }
             finally
             {

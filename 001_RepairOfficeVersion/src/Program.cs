@@ -22,8 +22,8 @@ namespace RepairOfficeVersion
             regKey += subKey;
             var baseKey = Registry.LocalMachine;
             // Opening with write access first keeps an existing key; CreateSubKey runs only when
-            // it is absent. Both need administrator rights on HKLM, and a failure throws into the
-            // empty catch, so nothing is reported.
+            // it is absent. Both need administrator rights on HKLM; a failure is written to the
+            // error output and the tool exits with code 1.
             var key = baseKey.OpenSubKey(regKey, true) ?? baseKey.CreateSubKey(regKey);
 
             if (key == null)
@@ -33,8 +33,11 @@ namespace RepairOfficeVersion
 
             key.SetValue("path", content);
          }
-         catch (Exception)
-         { }
+         catch (Exception e)
+         {
+            Console.Error.WriteLine(e.Message);
+            Environment.ExitCode = 1;
+         }
       }
 
       public static bool Is64BitOperatingSystem()

@@ -30,16 +30,16 @@ namespace PPTChecker
         private static readonly int SlowSpeed = 300;
         
         /// <summary>
-        /// Past 75 percent the bar slows to SlowSpeed until the checks report completion, so it
-        /// rarely reaches 100 before they finish.
+        /// Past 75 percent the bar slows to SlowSpeed until the checks report completion; it
+        /// completes only after they finish.
         /// </summary>
         private static readonly int SlowProgress = 75;
         
         private static readonly int CompleteProgress = 100;
         
         /// <summary>
-        /// Subscribes to the static CheckManager event; the handler stays attached for as long as
-        /// CheckManager lives.
+        /// Subscribes to the static CheckManager event; the handler is removed once this control
+        /// reports completion.
         /// </summary>
         public CheckControl() {
             this.InitializeComponent();
@@ -64,9 +64,10 @@ namespace PPTChecker
                 _dispatcherTimer.Interval = System.TimeSpan.FromMilliseconds(SlowSpeed); 
             }
             
-            if (_progress >= CompleteProgress)
+            if (_progress >= CompleteProgress && _isAllCheckCompleted)
             {
                 _dispatcherTimer.Stop();
+                CheckManager.AllCheckCompleted -= CheckManager_AllCheckCompleted;
                 // IsOk is true only when no checker was added to ProblemCheckerList.
                 OnCheckCompleted(new CheckCompletedEventArgs(!CheckManager.ProblemCheckerList.Any()));
             }

@@ -140,11 +140,11 @@ namespace PPTChecker
                 }
             }
 
-            // This range overlaps the one above, so for 561 to 563 a second
-            // VelsatecLinkConnectionChecker can be added.
+            // This range overlaps the one above, so for 561 to 563 the checker is added only when
+            // it is not there yet.
             if (versionOfPptService >= new Version(1, 0, 0, 561)&&versionOfPptService <= new Version(1, 0, 0, 704))
             {
-                if (new VelsatecLlinkHelper().GetIsCompatiblePPTService() == false)
+                if (new VelsatecLlinkHelper().GetIsCompatiblePPTService() == false && !CheckerList.OfType<VelsatecLinkConnectionChecker>().Any())
                 {
                     CheckerList.Add(new VelsatecLinkConnectionChecker());
                 }

@@ -27,8 +27,8 @@ namespace PPTChecker
         {
             InitializeComponent();            
             InitProblemItem();
-            // These static events are subscribed here and never removed, so every instance created
-            // keeps receiving them.
+            // These static events are subscribed here and removed when the user checks again, since
+            // this control is then discarded.
             CheckManager.SingleRepairBegin+=new EventHandler<CheckArgs>(CheckManager_SingleRepairBegin);
             CheckManager.SingleRepairCompleted+=new EventHandler<CheckWithResultArgs>(CheckManager_SingleRepairCompleted);
             CheckManager.AllRepairCompleted+=new EventHandler(CheckManager_AllRepairCompleted);
@@ -38,6 +38,9 @@ namespace PPTChecker
 
         protected virtual void OnCheckAgain()
         {
+            CheckManager.SingleRepairBegin -= CheckManager_SingleRepairBegin;
+            CheckManager.SingleRepairCompleted -= CheckManager_SingleRepairCompleted;
+            CheckManager.AllRepairCompleted -= CheckManager_AllRepairCompleted;
             CheckAgain?.Invoke(this, EventArgs.Empty);
         }
 

@@ -54,6 +54,7 @@ namespace PPTChecker
                 bat.Start();
                 //等待2s让以管理员身份运行的程序来执行对应的代码
                 bat.WaitForExit(2000);
+                bat.Dispose();
                 PptServiceHelper.RestartPPTService();
                 //刚执行完修改注册表之后可能获取不到对应的信息，因此等待2s
                 Thread.Sleep(2000);
@@ -81,6 +82,7 @@ namespace PPTChecker
             if (regkey != null)
             {
                 officeInstallDir = regkey.GetValue("path")?.ToString();
+                regkey.Dispose();
             }
 
             // Falls back to the 32-bit registry view on 64-bit Windows when the native key has no
@@ -93,6 +95,7 @@ namespace PPTChecker
                 if (regkey != null)
                 {
                     officeInstallDir = regkey.GetValue("path")?.ToString();
+                    regkey.Dispose();
                 }
             }
           

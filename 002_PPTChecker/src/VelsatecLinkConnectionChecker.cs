@@ -14,11 +14,11 @@ namespace PPTChecker
         public bool IsNeedShowVelsatecWebsite => true;
 
         /// <summary>
-        /// Passes when ConfigHelper reports the link as not connected.
+        /// Passes when ConfigHelper reports the link as connected.
         /// </summary>
         public bool Check()
         {
-            return !ConfigHelper.Instance.IsVelsatecLinkConnected;
+            return ConfigHelper.Instance.IsVelsatecLinkConnected;
         }
 
         /// <summary>

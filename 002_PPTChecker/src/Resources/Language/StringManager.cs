@@ -23,8 +23,8 @@ namespace PPTChecker.Resources.Language
         public const string ProblemOfficeVersion = "Office版本信息异常";
         public const string ReasonOfficeVersion = "无法修复Office版本信息，请修复或重新安装Office。";
 
-        public const string ProblemVelsatecLinkConnected = "Velsatec Link已连接，与PPT服务冲突";
-        public const string ReasonVelsatecLinkConnected = "当前Velsatec Link版本与PPT服务不兼容，请断开Velsatec Link或升级到最新版本。";
+        public const string ProblemVelsatecLinkConnected = "Velsatec Link未连接";
+        public const string ReasonVelsatecLinkConnected = "Velsatec Link不在线，请启动Velsatec Link并确认已连接后再检测。";
 
         public const string SuggestionNeedRepair = "需要修复";
         public const string SuggestionWaitForRepairing = "等待修复";

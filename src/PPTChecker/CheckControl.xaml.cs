@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media.Imaging;
+using System.Windows.Threading;
 using Sytazo.Updater;
 
 namespace PPTChecker
@@ -21,7 +22,7 @@ namespace PPTChecker
         /// <summary>
         /// Runs on the UI thread, so the tick handler can set ProgressBar.Value directly.
         /// </summary>
-        private readonly System.Windows.Threading.DispatcherTimer _dispatcherTimer;
+        private readonly DispatcherTimer _dispatcherTimer;
         
         private static readonly int FastSpeed = 10;
         
@@ -42,11 +43,11 @@ namespace PPTChecker
         /// reports completion.
         /// </summary>
         public CheckControl() {
-            this.InitializeComponent();
-            this._dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
-            this._dispatcherTimer.Interval = System.TimeSpan.FromMilliseconds(MiddleSpeed);
-            this._dispatcherTimer.Tick += new System.EventHandler(this._dispatcherTimer_Tick);
-            CheckManager.AllCheckCompleted+=new EventHandler(CheckManager_AllCheckCompleted);
+            InitializeComponent();
+            _dispatcherTimer = new DispatcherTimer();
+            _dispatcherTimer.Interval = TimeSpan.FromMilliseconds(MiddleSpeed);
+            _dispatcherTimer.Tick += _dispatcherTimer_Tick;
+            CheckManager.AllCheckCompleted += CheckManager_AllCheckCompleted;
         }
         
         /// <summary>
@@ -55,13 +56,13 @@ namespace PPTChecker
         /// </summary>
         private void _dispatcherTimer_Tick(object sender, EventArgs e) {
             _progress++;
-            this.ProgressBar.Value = _progress;
+            ProgressBar.Value = _progress;
             
             // Skipped once completion is known, so the FastSpeed set by the completion handler is
             // not overwritten.
             if (_progress >= SlowProgress && !_isAllCheckCompleted)
             {
-                _dispatcherTimer.Interval = System.TimeSpan.FromMilliseconds(SlowSpeed); 
+                _dispatcherTimer.Interval = TimeSpan.FromMilliseconds(SlowSpeed); 
             }
             
             if (_progress >= CompleteProgress && _isAllCheckCompleted)
@@ -94,7 +95,7 @@ namespace PPTChecker
         private void CheckManager_AllCheckCompleted(object sender, EventArgs e)
         {
             _isAllCheckCompleted = true;
-            _dispatcherTimer.Interval = System.TimeSpan.FromMilliseconds(FastSpeed);
+            _dispatcherTimer.Interval = TimeSpan.FromMilliseconds(FastSpeed);
         }
         
         public event EventHandler<CheckCompletedEventArgs> CheckCompleted;

@@ -73,7 +73,7 @@ namespace PPTChecker
                             {
                                 break;
                             }
-                            Application.Current.Dispatcher.Invoke(new Action(() => OnSingleCheckCompleted(new CheckWithResultArgs(checker, false))));
+                            Application.Current.Dispatcher.Invoke(() => OnSingleCheckCompleted(new CheckWithResultArgs(checker, false)));
                         }
                     }
 
@@ -92,7 +92,7 @@ namespace PPTChecker
                 {
                     IsChecking = false;
                     // Always raised, even after an exception, so the UI progress timer can finish.
-                    Application.Current.Dispatcher.Invoke(new Action(OnAllCheckCompleted));
+                    Application.Current.Dispatcher.Invoke(OnAllCheckCompleted);
                 }
             });
         }
@@ -114,7 +114,7 @@ namespace PPTChecker
             }
 
             _comModuleChecker = new ComModuleChecker();
-            _comModuleChecker.ComModuleCheckCompleted+=new EventHandler<CheckComModuleArgs>(_comModuleChecker_ComModuleCheckCompleted);
+            _comModuleChecker.ComModuleCheckCompleted += _comModuleChecker_ComModuleCheckCompleted;
             
             CheckerList.Add(_comModuleChecker);
             CheckerList.Add(new EnSettingChecker());
@@ -184,7 +184,7 @@ namespace PPTChecker
                     {
                         // Dispatcher.Invoke blocks until the UI handler returns, so begin and
                         // completed events reach the UI in order.
-                        Application.Current.Dispatcher.Invoke(new Action(() => OnSingleRepairBegin(new CheckArgs(checker))));
+                        Application.Current.Dispatcher.Invoke(() => OnSingleRepairBegin(new CheckArgs(checker)));
                         var repairResult = checker.Repair();
                         if (!repairResult)
                         {
@@ -192,7 +192,7 @@ namespace PPTChecker
                             // page.
                             CanNotAutoRepairCheckerList.Add(checker);
                         }
-                        Application.Current.Dispatcher.Invoke(new Action(() => OnSingleRepairCompleted(new CheckWithResultArgs(checker, repairResult))));                        
+                        Application.Current.Dispatcher.Invoke(() => OnSingleRepairCompleted(new CheckWithResultArgs(checker, repairResult)));                        
                     }
                 }
                 catch (Exception e)
@@ -205,7 +205,7 @@ namespace PPTChecker
                     IsRepairing = false;
                     // Raised even after an exception, so the report control always gets to update
                     // its buttons.
-                    Application.Current.Dispatcher.Invoke(new Action(OnAllRepairCompleted));
+                    Application.Current.Dispatcher.Invoke(OnAllRepairCompleted);
                 }
             });
         }

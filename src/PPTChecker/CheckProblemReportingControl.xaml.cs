@@ -29,9 +29,9 @@ namespace PPTChecker
             InitProblemItem();
             // These static events are subscribed here and removed when the user checks again, since
             // this control is then discarded.
-            CheckManager.SingleRepairBegin+=new EventHandler<CheckArgs>(CheckManager_SingleRepairBegin);
-            CheckManager.SingleRepairCompleted+=new EventHandler<CheckWithResultArgs>(CheckManager_SingleRepairCompleted);
-            CheckManager.AllRepairCompleted+=new EventHandler(CheckManager_AllRepairCompleted);
+            CheckManager.SingleRepairBegin += CheckManager_SingleRepairBegin;
+            CheckManager.SingleRepairCompleted += CheckManager_SingleRepairCompleted;
+            CheckManager.AllRepairCompleted += CheckManager_AllRepairCompleted;
         }
         
         public event EventHandler CheckAgain;

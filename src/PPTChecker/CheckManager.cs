@@ -134,7 +134,7 @@ namespace PPTChecker
 
             if (versionOfPptService >= new Version(1, 0, 0, 458)&&versionOfPptService<=new Version(1, 0, 0, 563))
             {
-                if (new VelsatecLlinkHelper().GetIsVelsatecLinkInstlled())
+                if (new VelsatecLlinkHelper().GetIsVelsatecLinkInstalled())
                 {
                     CheckerList.Add(new VelsatecLinkConnectionChecker());
                 }

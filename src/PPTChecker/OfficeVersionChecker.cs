@@ -39,10 +39,10 @@ namespace PPTChecker
             try
             {
                 // The helper exe is looked up next to this application.
-                var cmdFilePath= Path.Combine(AppDomain.CurrentDomain.BaseDirectory, RepairOfficeVersionExe);
-                var bat = new Process
+                var repairOfficeVersionPath= Path.Combine(AppDomain.CurrentDomain.BaseDirectory, RepairOfficeVersionExe);
+                var repairProcess = new Process
                 {
-                    StartInfo = new ProcessStartInfo(cmdFilePath)
+                    StartInfo = new ProcessStartInfo(repairOfficeVersionPath)
                     {
                         Verb = "runas",
                         CreateNoWindow = true,
@@ -51,10 +51,10 @@ namespace PPTChecker
 
                 };
                 // The wait is limited to 2 seconds, so Repair can go on before the helper exits.
-                bat.Start();
+                repairProcess.Start();
                 //等待2s让以管理员身份运行的程序来执行对应的代码
-                bat.WaitForExit(2000);
-                bat.Dispose();
+                repairProcess.WaitForExit(2000);
+                repairProcess.Dispose();
                 PptServiceHelper.RestartPPTService();
                 //刚执行完修改注册表之后可能获取不到对应的信息，因此等待2s
                 Thread.Sleep(2000);

@@ -33,7 +33,7 @@ namespace PPTChecker
         {
             var processes = Process.GetProcesses();
             // ProcessName has no extension, so in practice the plain name is the one that matches.
-            return processes.Select(process => process.ProcessName.ToLower()).Any(name1 => name1 == "pptservice" || name1 == "pptservice.exe");
+            return processes.Select(process => process.ProcessName.ToLower()).Any(processName => processName == "pptservice" || processName == "pptservice.exe");
         }
     }    
 }

@@ -18,7 +18,7 @@ namespace PPTChecker
         /// <summary>
         /// Velsatec Link是否已安装
         /// </summary>
-        public bool GetIsVelsatecLinkInstlled()
+        public bool GetIsVelsatecLinkInstalled()
         {
             return !string.IsNullOrEmpty(GetVelsatecLinkVersion());
         }
